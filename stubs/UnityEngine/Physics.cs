@@ -81,11 +81,12 @@ namespace UnityEngine
             foreach (Collider collider in Colliders())
             {
                 // The box meets the collider where its centre enters the collider grown by the box's half size.
+                Bounds bounds = collider.bounds;
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
                 for (int axis = 0; axis < 3; axis++)
                 {
                     float from = center[axis], step = direction[axis];
-                    float low = collider.bounds.min[axis] - halfExtents[axis], high = collider.bounds.max[axis] + halfExtents[axis];
+                    float low = bounds.min[axis] - halfExtents[axis], high = bounds.max[axis] + halfExtents[axis];
                     if (step == 0)
                     {
                         if (from <= low || from >= high) exit = float.NegativeInfinity;
