@@ -48,7 +48,9 @@ for (string line; (line = Console.ReadLine()) != null;)
 }
 
 // Only objects that are shown can be found.
-static bool Shown(TMP_Text text) => Object.FindObjectsByType<TMP_Text>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Contains(text);
+static T[] OnScreen<T>() where T : Object => Object.FindObjectsByType<T>(FindObjectsInactive.Exclude, FindObjectsSortMode.None);
+
+static bool Shown(TMP_Text text) => OnScreen<TMP_Text>().Contains(text);
 
 static string Place(Vector3 v) => $"({v.x:0.0}, {v.z:0.0})";
 
@@ -65,11 +67,11 @@ static void Show()
         Color c = p.playerSprite.color;
         Console.WriteLine($"player {++number}: team {p.TEAM}, colour ({c.r}, {c.g}, {c.b}), at {Place(p.transform.position)}, facing {Place(p.rotatingTransform.forward)}, holding {Contents(p.currentlyHeldBubble)}");
     }
-    foreach (BulletScript shot in Object.FindObjectsByType<BulletScript>(FindObjectsInactive.Exclude, FindObjectsSortMode.None))
+    foreach (BulletScript shot in OnScreen<BulletScript>())
         Console.WriteLine($"blown bubble at {Place(shot.transform.position)}");
-    foreach (FilledBubbleScript bubble in Object.FindObjectsByType<FilledBubbleScript>(FindObjectsInactive.Exclude, FindObjectsSortMode.None))
+    foreach (FilledBubbleScript bubble in OnScreen<FilledBubbleScript>())
         Console.WriteLine($"filled bubble at {Place(bubble.transform.position)}: {Contents(bubble.gameObject)}");
-    foreach (ResourceBehaviour resource in Object.FindObjectsByType<ResourceBehaviour>(FindObjectsInactive.Exclude, FindObjectsSortMode.None))
+    foreach (ResourceBehaviour resource in OnScreen<ResourceBehaviour>())
         Console.WriteLine($"{resource.resourceType} at {Place(resource.transform.position)}");
     string order = string.Join(", ", Scene.Order.Where(i => i.enabled).Select(i => i.sprite.name));
     Console.WriteLine($"client at {Place(Scene.Client.transform.position)}" + (Scene.OrderCanvas.enabled ? $", at the bar, wants {order}" : ""));

@@ -113,12 +113,13 @@ namespace UnityEngine
             foreach (Rigidbody body in Engine.Active<Rigidbody>().Where(b => !b.isKinematic).ToList())
                 body.transform.position += body.linearVelocity * Time.deltaTime;
             List<Collider> colliders = Colliders();
+            List<Rigidbody> bodies = colliders.Select(c => c.GetComponent<Rigidbody>()).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody bodyA = a.GetComponent<Rigidbody>(), bodyB = b.GetComponent<Rigidbody>();
+                    Rigidbody bodyA = bodies[i], bodyB = bodies[j];
                     if (bodyA is null && bodyB is null || !Overlap(a.bounds, b.bounds, out Vector3 normal, out float depth)) continue;
                     now.Add((a, b));
                     bool trigger = a.isTrigger || b.isTrigger;
