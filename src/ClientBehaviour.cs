@@ -96,6 +96,7 @@ public class ClientBehaviour : MonoBehaviour
     {
         GenerateOrder();
         GetComponentInChildren<SpriteRenderer>().sprite = possibleClients[UnityEngine.Random.Range(0, possibleClients.Length)];
+        GetComponentInChildren<MeshRenderer>().enabled = true;
         StartCoroutine(MoveToBar((bool returnValue) => { _isAtCounter = returnValue; }));
     }
 

@@ -182,7 +182,8 @@ public class FilledBubbleScript : MonoBehaviour
         // Protected layer so the new bubbles do not merge straight back into this one before it is
         // destroyed.
         this.gameObject.layer = 11;
-        for (int i = 0; i < resourcesInBubble.Count; i++)
+        // Past four, the first four have split off already, so only the newest ingredient spawns.
+        for (int i = resourcesInBubble.Count > 4 ? resourcesInBubble.Count - 1 : 0; i < resourcesInBubble.Count; i++)
         {
             //Spawns bubbles at the middle of the object for this bubble and resets their ingredients and scale.
             GameObject temp = Instantiate(filledBubblePrefab, transform.position, Quaternion.identity);

@@ -28,8 +28,8 @@ public class ResourceManager : MonoBehaviour
         if(_timer > 0) return;
         _timer = _tickRate;
         CalculateRarity();
-        // Integer Range gives 0 to 100 inclusive, compared to cumulative thresholds.
-        float rnd = Random.Range(0, 101);
+        // Integer Range gives 0 to 99, compared to cumulative thresholds that end at 100.
+        float rnd = Random.Range(0, 100);
         for (int j = 0; j < _resources.Length; j++)
         {
             if (rnd < _resources[j].ActualRarity)

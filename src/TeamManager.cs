@@ -158,7 +158,8 @@ public class TeamManager : MonoBehaviour
         }
         else if (x > 60)
         {
-            // For 125.4 seconds this gives "2 : 5", with no zero padding on the seconds.
+            // Rounded to whole seconds first. For 125.4 seconds this gives "2 : 5", with no zero padding on the seconds.
+            x = Mathf.Round(x);
             text = $"{Mathf.Floor(x / 60)} : {(x - Mathf.Floor(x / 60) * 60).ToString("F0")}";
         }
         else

@@ -36,13 +36,13 @@ public class BubbleTests
     public void FourthIngredientSplitsIntoSingleBubblesProtectedForASecond()
     {
         Play.Load();
-        Play.Bubble(new Vector3(0, 0, 0), 1, ResourceType.Fish);
+        Play.Bubble(new Vector3(0, 0, 0), 1, ResourceType.Fish, ResourceType.Seaweed);
         FilledBubbleScript full = Play.Bubble(new Vector3(0.5f, 0, 0), 2, ResourceType.Fish, ResourceType.Shrimp, ResourceType.Seaweed);
         Assert.Equal(2f, full.transform.localScale.x);
         Assert.Contains("[sound] bubblePop", Play.Output(Engine.Step));
         Assert.True(full == null);
         FilledBubbleScript[] split = Play.All<FilledBubbleScript>();
-        Assert.Equal(new[] { ResourceType.Fish, ResourceType.Shrimp, ResourceType.Seaweed, ResourceType.Fish }, split.Select(b => b.resourcesInBubble.Single()));
+        Assert.Equal(new[] { ResourceType.Fish, ResourceType.Shrimp, ResourceType.Seaweed, ResourceType.Fish, ResourceType.Seaweed }, split.Select(b => b.resourcesInBubble.Single()));
         Assert.All(split, b => Assert.Equal(11, b.gameObject.layer));
         Assert.All(split, b => Assert.Equal(1f, b.transform.localScale.x));
         Engine.Run(1.1f);

@@ -90,6 +90,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Floor(float f) => MathF.Floor(f);
+        public static float Round(float f) => MathF.Round(f);
     }
 
     public static class Time
