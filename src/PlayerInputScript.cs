@@ -54,15 +54,15 @@ public class PlayerInputScript : MonoBehaviour
     }
 
     //Method that links player controller for player movement.
-    public void Move(UnityEngine.InputSystem.InputAction.CallbackContext xt)
+    public void Move(UnityEngine.InputSystem.InputAction.CallbackContext context)
     {
-        if (xt.performed)
+        if (context.performed)
         {
-            direction = new Vector3(xt.ReadValue<Vector2>().x, 0, xt.ReadValue<Vector2>().y);
+            direction = new Vector3(context.ReadValue<Vector2>().x, 0, context.ReadValue<Vector2>().y);
             // Keeps the last direction so shots still aim after the stick is released.
             lastKnownDirection = direction;
         }
-        else if (xt.canceled)
+        else if (context.canceled)
         {
             lastKnownDirection = direction;
             direction = Vector3.zero;
@@ -85,10 +85,10 @@ public class PlayerInputScript : MonoBehaviour
     }
 
     //Method that links player controller for shooting the bubble.
-    public void Shoot(UnityEngine.InputSystem.InputAction.CallbackContext xt)
+    public void Shoot(UnityEngine.InputSystem.InputAction.CallbackContext context)
     {
         
-        if (xt.performed)
+        if (context.performed)
         {
             //Animates shooting from the wand if player is not holding a bubble.
             if (currentlyHeldBubble == null)

@@ -50,10 +50,10 @@ public class ResourceManager : MonoBehaviour
         _maxRnd = GetMaxRnd();
         for (int i = 0; i < _resources.Length; i++)
         {
-            ref Resource o = ref _resources[i];
+            ref Resource resource = ref _resources[i];
             // Each entry gets its share, Rarity / total * 100, added to the previous one. Rarities
             // 1 and 3 give 25 and 100.
-            o.ActualRarity = 100 - (_maxRnd - _resources[i].Rarity) / _maxRnd * 100 + (i > 0 ? _resources[i-1].ActualRarity : 0);
+            resource.ActualRarity = 100 - (_maxRnd - _resources[i].Rarity) / _maxRnd * 100 + (i > 0 ? _resources[i-1].ActualRarity : 0);
         }
     }
     /// <summary>
@@ -62,12 +62,12 @@ public class ResourceManager : MonoBehaviour
     /// <returns>The total RND.</returns>
     private float GetMaxRnd()
     {
-        var tempInt = 0f;
+        var total = 0f;
         foreach (var resource in _resources)
         {
-            tempInt += resource.Rarity;
+            total += resource.Rarity;
         }
-        return tempInt;
+        return total;
     }
 
     /// <summary>
@@ -99,8 +99,8 @@ public class ResourceManager : MonoBehaviour
                 g.transform.parent = _parentTransform;
             } else
             {
-                GameObject g1 = Instantiate(resourceObj, randomHit, Quaternion.identity);
-                g1.transform.parent = _parentTransform;
+                GameObject g = Instantiate(resourceObj, randomHit, Quaternion.identity);
+                g.transform.parent = _parentTransform;
             }
 
         }

@@ -147,23 +147,23 @@ public class TeamManager : MonoBehaviour
     {
         string text;
 
-        float x = _timer;
+        float seconds = _timer;
 
-        if (x < 60)
+        if (seconds < 60)
         {
-            if (x <= 10)
-                text = x.ToString("F1");
+            if (seconds <= 10)
+                text = seconds.ToString("F1");
             else
-                text = x.ToString("F0");
+                text = seconds.ToString("F0");
         }
-        else if (x > 60)
+        else if (seconds > 60)
         {
             // Rounded to whole seconds first. For 125.4 seconds this gives "2 : 5", with no zero padding on the seconds.
-            x = Mathf.Round(x);
-            text = $"{Mathf.Floor(x / 60)} : {(x - Mathf.Floor(x / 60) * 60).ToString("F0")}";
+            seconds = Mathf.Round(seconds);
+            text = $"{Mathf.Floor(seconds / 60)} : {(seconds - Mathf.Floor(seconds / 60) * 60).ToString("F0")}";
         }
         else
-            text = x.ToString("F1");
+            text = seconds.ToString("F1");
 
 
         return text;
