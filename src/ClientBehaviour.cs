@@ -51,7 +51,7 @@ public class ClientBehaviour : MonoBehaviour
             FilledBubbleScript currentBubbleScript = playerInputScript.currentlyHeldBubble.GetComponent<FilledBubbleScript>();
             // Sorted by name to match the order of _wantedIngredients, so the comparison does not
             // depend on merge order.
-            currentBubbleScript.ingeredients = playerInputScript.currentlyHeldBubble.GetComponent<FilledBubbleScript>().ingeredients.OrderBy(a => a.name).ToList();
+            currentBubbleScript.ingeredients = currentBubbleScript.ingeredients.OrderBy(a => a.name).ToList();
             bool areContentsTheSame = false;
             // An empty bubble never sets the flag, so it counts as a wrong order.
             for (int i = 0; i < currentBubbleScript.ingeredients.Count; i++)
@@ -130,7 +130,7 @@ public class ClientBehaviour : MonoBehaviour
     {
         // The integer Range excludes the max, so an order has 1 to 3 ingredients, the same as a
         // bubble can hold.
-        float amountIngredients = UnityEngine.Random.Range(1, 4);
+        int amountIngredients = UnityEngine.Random.Range(1, 4);
         for (int i = 0; i < amountIngredients; i++)
         {
             int randomIngredient = UnityEngine.Random.Range(0, _allIngredients.Length);
